@@ -21,16 +21,18 @@ namespace Tests
             string root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", ".."));
             process = Process.Start(new ProcessStartInfo("bash", "run.sh") { WorkingDirectory = root });
             using var client = new HttpClient();
-            for (DateTime end = DateTime.Now.AddMinutes(5); ; Thread.Sleep(1000))
+            for (DateTime end = DateTime.Now.AddMinutes(5); DateTime.Now < end && !process.HasExited; Thread.Sleep(1000))
             {
                 try
                 {
                     if (client.GetAsync(Address).Result.IsSuccessStatusCode) return;
                 }
-                catch (AggregateException) when (DateTime.Now < end && !process.HasExited)
+                catch (AggregateException)
                 {
                 }
             }
+            Dispose();
+            throw new InvalidOperationException("The site did not start at " + Address);
         }
 
         public void Dispose()

@@ -46,6 +46,22 @@ namespace SampleService
             return project;
         }
 
+        private Project Find(int hash, string projectName, out string error)
+        {
+            Project project = Find(hash, projectName);
+            error = project == null ? projectName + " project is not active" : null;
+            return project;
+        }
+
+        // The index of the record with this id in a running project, else -1 with an error.
+        private int FindRecord(int hash, string projectName, string id, out Project project, out string error)
+        {
+            project = Find(hash, projectName, out error);
+            int index = project == null ? -1 : project.Records.FindIndex(record => record[0] == id);
+            if (project != null && index < 0) error = "No record with id " + id;
+            return index;
+        }
+
         private static string[] Flat(string[] columns, IEnumerable<string[]> rows)
         {
             return new[] { columns.Length.ToString() }.Concat(columns).Concat(rows.SelectMany(row => row)).ToArray();
@@ -101,13 +117,8 @@ namespace SampleService
 
         public bool ChangeThresholds(int hash, string projectName, int highLevel, int lowLevel, out string error)
         {
-            error = null;
-            Project project = Find(hash, projectName);
-            if (project == null)
-            {
-                error = projectName + " project is not active";
-                return false;
-            }
+            Project project = Find(hash, projectName, out error);
+            if (project == null) return false;
             if (lowLevel < 0 || lowLevel > highLevel || highLevel > 100)
             {
                 error = "Thresholds must satisfy 0 <= manual match level <= auto match level <= 100";
@@ -121,13 +132,8 @@ namespace SampleService
         public bool InsertRecord(int hash, string projectName, string[] fields, string[] values, out string[] result, out string error)
         {
             result = null;
-            error = null;
-            Project project = Find(hash, projectName);
-            if (project == null)
-            {
-                error = projectName + " project is not active";
-                return false;
-            }
+            Project project = Find(hash, projectName, out error);
+            if (project == null) return false;
             if (!fields.SequenceEqual(project.Columns.Skip(1)) || values.Length != fields.Length)
             {
                 error = "The fields are not the fields of " + projectName;
@@ -140,17 +146,9 @@ namespace SampleService
             return true;
         }
 
-        private int IndexOf(Project project, string id, out string error)
-        {
-            int index = project == null ? -1 : project.Records.FindIndex(record => record[0] == id);
-            error = project == null ? "The project is not active" : index < 0 ? "No record with id " + id : null;
-            return index;
-        }
-
         public bool UpdateRecord(int hash, string projectName, string[] values, string id, out string error)
         {
-            Project project = Find(hash, projectName);
-            int index = IndexOf(project, id, out error);
+            int index = FindRecord(hash, projectName, id, out Project project, out error);
             if (index < 0) return false;
             project.Records[index] = new[] { id }.Concat(values.Skip(1)).ToArray();
             return true;
@@ -158,8 +156,7 @@ namespace SampleService
 
         public bool DeleteRecord(int hash, string projectName, string id, out string error)
         {
-            Project project = Find(hash, projectName);
-            int index = IndexOf(project, id, out error);
+            int index = FindRecord(hash, projectName, id, out Project project, out error);
             if (index < 0) return false;
             project.Records.RemoveAt(index);
             return true;
