@@ -25,7 +25,7 @@ namespace Tests
         {
             var browser = new Browser();
             Assert.Contains("DataMatch Enterprise API Demo 3.3.9 (1.1.0)", browser.Text("FooterLabel"));
-            Assert.Contains("<title>\r\n\tDataMatch Enterprise API Demo 3.3.9 (1.1.0)", browser.Page);
+            Assert.Matches(@"<title>\s*DataMatch Enterprise API Demo 3\.3\.9 \(1\.1\.0\)\s*</title>", browser.Page);
             Assert.Contains("name=\"projectsRadioButtonList\" value=\"Customers\"", browser.Page);
             // useLog = false hides the edit panel's buttons.
             Assert.DoesNotContain("name=\"updateButton\"", browser.Page);
