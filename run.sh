@@ -37,6 +37,6 @@ http {
 CONF
 
 (cd "$root/stubs/SampleService" && exec mono bin/SampleService.exe) &
-(cd "$root/src" && exec fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9091) &
+fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9091 &
 nginx -e "$run/error.log" -c "$run/nginx.conf" &
 wait

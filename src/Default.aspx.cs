@@ -28,9 +28,9 @@ namespace WebApplicationUsingWebService
 
         protected void Page_Init(object sender, EventArgs e)
         {
-            // A relative path resolves against the process's current directory. A missing file
-            // leaves the list empty; otherwise each line becomes one project.
-            string PathToXML = "projects.txt";
+            // The file sits in the site's folder. A missing file leaves the list empty; otherwise
+            // each line becomes one project.
+            string PathToXML = Server.MapPath("~/projects.txt");
 
             string startupPath = System.IO.Directory.GetCurrentDirectory();
             projectsRadioButtonList.Items.Clear();
@@ -997,9 +997,10 @@ namespace WebApplicationUsingWebService
             int first = getFirstDataCol();
 
             // Labels and boxes alternate in DynamicEditPanel, so the box for the j-th data column
-            // sits at index j * 2 + 1.
+            // sits at index j * 2 + 1. Only the boxes the panel holds are filled: with useLog false
+            // it is not restored on a postback and stays empty.
             int j = 0;
-            for (int i = first; i < table.Columns.Count; i++)
+            for (int i = first; i < table.Columns.Count && j * 2 + 1 < DynamicEditPanel.Controls.Count; i++)
             {
                 (DynamicEditPanel.Controls[j++ * 2 + 1] as TextBox).Text = dr[i].ToString();
             }
