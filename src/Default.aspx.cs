@@ -32,7 +32,6 @@ namespace WebApplicationUsingWebService
             // each line becomes one project.
             string PathToXML = Server.MapPath("~/projects.txt");
 
-            string startupPath = System.IO.Directory.GetCurrentDirectory();
             projectsRadioButtonList.Items.Clear();
 
             if (File.Exists(PathToXML))
@@ -110,7 +109,6 @@ namespace WebApplicationUsingWebService
         /// </summary>
         private TextBox findTextBoxById(string id)
         {
-            TextBox result = null;
             Panel panel = DynamicSearchPanel;
             for (int i = 0; i < panel.Controls.Count; i++)
             {
@@ -120,7 +118,7 @@ namespace WebApplicationUsingWebService
                     if (control.ID.Equals(id)) return control as TextBox;
                 }
             }
-            return result;
+            return null;
         }
 
         private void saveControlValues()
@@ -317,7 +315,7 @@ namespace WebApplicationUsingWebService
                     {
                         tableStopwatch.Start();
                         string[] For = getMatchingValues();
-                        string[] mat = getMatchingFields(); ;
+                        string[] mat = getMatchingFields();
 
                         int n = table.Rows.Count;
                         int columns = table.Columns.Count;
@@ -539,7 +537,6 @@ namespace WebApplicationUsingWebService
         /// </summary>
         private bool FindToChar(string pattern, string sample, char first, char second)
         {
-            bool flag = false;
             for (int i = 0; i < pattern.Length - 1; i++)
             {
                 if (pattern[i] == first)
@@ -548,7 +545,7 @@ namespace WebApplicationUsingWebService
                         return true;
                     }
             }
-            return flag;
+            return false;
         }
 
         private DataTable GetMatches(SampleServiceClient client, int records, out string[] forStrings)
@@ -987,8 +984,6 @@ namespace WebApplicationUsingWebService
         {
             ErrorLabel.Text = ResultsGridView.SelectedIndex.ToString();
             bindSearchResults();
-
-            string[] names = getMatchingValues();
 
             DataTable table = Session[taskTable] as DataTable;
             // SelectedIndex is used directly as a row index into the session table.
