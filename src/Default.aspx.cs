@@ -30,13 +30,13 @@ namespace WebApplicationUsingWebService
         {
             // The file sits in the site's folder. A missing file leaves the list empty; otherwise
             // each line becomes one project.
-            string PathToXML = Server.MapPath("~/projects.txt");
+            string projectsPath = Server.MapPath("~/projects.txt");
 
             projectsRadioButtonList.Items.Clear();
 
-            if (File.Exists(PathToXML))
+            if (File.Exists(projectsPath))
             {
-                string[] projs = File.ReadAllLines(PathToXML);
+                string[] projs = File.ReadAllLines(projectsPath);
                 foreach (string proj in projs)
                 {
                     projectsRadioButtonList.Items.Add(proj);
@@ -314,8 +314,8 @@ namespace WebApplicationUsingWebService
                     if (table.Rows.Count > 0)
                     {
                         tableStopwatch.Start();
-                        string[] For = getMatchingValues();
-                        string[] mat = getMatchingFields();
+                        string[] searchValues = getMatchingValues();
+                        string[] searchFields = getMatchingFields();
 
                         int n = table.Rows.Count;
                         int columns = table.Columns.Count;
@@ -353,13 +353,14 @@ namespace WebApplicationUsingWebService
 
                                 string sample = table.Rows[i][j].ToString();
 
-                                // mat and For are read from the same panel in control order. The
-                                // position of a field name in mat is therefore also the position
-                                // of its search value in For. Columns are matched by exact name.
-                                if (mat.Contains(table.Columns[j].ColumnName))
+                                // searchFields and searchValues are read from the same panel in
+                                // control order. The position of a field name in searchFields is
+                                // therefore also the position of its search value in searchValues.
+                                // Columns are matched by exact name.
+                                if (searchFields.Contains(table.Columns[j].ColumnName))
                                 {
-                                    int x = Array.IndexOf(mat, table.Columns[j].ColumnName);
-                                    string pattern = For[x];
+                                    int x = Array.IndexOf(searchFields, table.Columns[j].ColumnName);
+                                    string pattern = searchValues[x];
 
                                     int[] paintColors = ColorizingAlgorithmWithJaro(pattern, sample);
 
@@ -556,8 +557,8 @@ namespace WebApplicationUsingWebService
             forStrings = getMatchingValues();
             // Each service call carries PortableHash.GetHash of the project name along with the
             // name itself.
-            var b = SampleServiceNamespace.PortableHash.GetHash(tableName);
-            string[] result = client.GetMatches(b, tableName, values, records);
+            var hash = SampleServiceNamespace.PortableHash.GetHash(tableName);
+            string[] result = client.GetMatches(hash, tableName, values, records);
             DataTable table = new DataTable();
 
             // A result with at most one entry leaves the table empty and the edit panel untouched.
@@ -645,11 +646,11 @@ namespace WebApplicationUsingWebService
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
 
-                var b = SampleServiceNamespace.PortableHash.GetHash(tableName);
+                var hash = SampleServiceNamespace.PortableHash.GetHash(tableName);
 
-                if (client.Init(b, tableName, useLog, false))
+                if (client.Init(hash, tableName, useLog, false))
                 {
-                    string[] fields = client.GetMatchingFields(b, tableName);
+                    string[] fields = client.GetMatchingFields(hash, tableName);
 
                     DynamicSearchPanel.Controls.Clear();
 
@@ -689,7 +690,7 @@ namespace WebApplicationUsingWebService
                     if (Int32.TryParse(HighLevelTextBox.Text, out highLevel))
                         if (Int32.TryParse(LowLevelTextBox.Text, out lowLevel))
                         {
-                            if (client.ChangeThresholds(b, tableName, highLevel, lowLevel, out string error))
+                            if (client.ChangeThresholds(hash, tableName, highLevel, lowLevel, out string error))
                             {
                             }
                         }
@@ -713,8 +714,8 @@ namespace WebApplicationUsingWebService
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
 
-                var b = SampleServiceNamespace.PortableHash.GetHash(tableName);
-                if (client.IsRunning(b, tableName))
+                var hash = SampleServiceNamespace.PortableHash.GetHash(tableName);
+                if (client.IsRunning(hash, tableName))
                 {
                     ErrorLabel.Text = tableName + " project is loaded and running";
                 }
@@ -737,14 +738,14 @@ namespace WebApplicationUsingWebService
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
 
-                var b = SampleServiceNamespace.PortableHash.GetHash(tableName);
-                if (!client.IsRunning(b, tableName))
+                var hash = SampleServiceNamespace.PortableHash.GetHash(tableName);
+                if (!client.IsRunning(hash, tableName))
                 {
                     ErrorLabel.Text = tableName + " project is not active. It cannot be unloaded.";
                 }
                 else
                 {
-                    if (client.Unload(b, tableName))
+                    if (client.Unload(hash, tableName))
                     {
                         ErrorLabel.Text = tableName + " project is not active";
                     }
@@ -764,8 +765,8 @@ namespace WebApplicationUsingWebService
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
 
-                var b = SampleServiceNamespace.PortableHash.GetHash(tableName);
-                if (!client.IsRunning(b, tableName))
+                var hash = SampleServiceNamespace.PortableHash.GetHash(tableName);
+                if (!client.IsRunning(hash, tableName))
                 {
                     ErrorLabel.Text = tableName + " project is not active. It cannot be edited.";
                 }
@@ -779,7 +780,7 @@ namespace WebApplicationUsingWebService
                     {
                         if (Int32.TryParse(strLow, out lowLevel))
                         {
-                            if (client.ChangeThresholds(b, tableName, highLevel, lowLevel, out level_error))
+                            if (client.ChangeThresholds(hash, tableName, highLevel, lowLevel, out level_error))
                             {
                                 ErrorLabel.Text = "Thresholds are changed";
                             }
@@ -957,8 +958,8 @@ namespace WebApplicationUsingWebService
 
         private void InsertRecord(SampleServiceClient client)
         {
-            var b = SampleServiceNamespace.PortableHash.GetHash(tableName);
-            if (!client.IsRunning(b, tableName))
+            var hash = SampleServiceNamespace.PortableHash.GetHash(tableName);
+            if (!client.IsRunning(hash, tableName))
             {
                 ErrorLabel.Text = tableName + " project is not active. It cannot be edited.";
             }
@@ -966,7 +967,7 @@ namespace WebApplicationUsingWebService
             {
                 // Field names come from the service and values from the search boxes, paired by
                 // position.
-                if (client.InsertRecord(b, tableName, client.GetMatchingFields(b, tableName), getMatchingValues(), out string[] result, out string error))
+                if (client.InsertRecord(hash, tableName, client.GetMatchingFields(hash, tableName), getMatchingValues(), out string[] result, out string error))
                 {
                     DataTable table = FromStringArrayToDataTable(result);
                     ErrorLabel.Text = "Record is inserted succesfully: ";
@@ -1014,8 +1015,8 @@ namespace WebApplicationUsingWebService
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
 
-                var b = SampleServiceNamespace.PortableHash.GetHash(tableName);
-                if (!client.IsRunning(b, tableName))
+                var hash = SampleServiceNamespace.PortableHash.GetHash(tableName);
+                if (!client.IsRunning(hash, tableName))
                 {
                     ErrorLabel.Text = tableName + " project is not active. It cannot be edited.";
                 }
@@ -1029,7 +1030,7 @@ namespace WebApplicationUsingWebService
                     // after the leading score columns.
                     string id = values[0];
 
-                    if (client.UpdateRecord(b, tableName, values, id, out error))
+                    if (client.UpdateRecord(hash, tableName, values, id, out error))
                     {
                         ErrorLabel.Text = "record from " + tableName + " updated";
                     }
@@ -1053,8 +1054,8 @@ namespace WebApplicationUsingWebService
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
 
-                var b = SampleServiceNamespace.PortableHash.GetHash(tableName);
-                if (!client.IsRunning(b, tableName))
+                var hash = SampleServiceNamespace.PortableHash.GetHash(tableName);
+                if (!client.IsRunning(hash, tableName))
                 {
                     ErrorLabel.Text = tableName + " project is not active. It cannot be edited.";
                 }
@@ -1064,7 +1065,7 @@ namespace WebApplicationUsingWebService
 
                     string[] values = getInsertValues();
                     string id = values[0];
-                    if (client.DeleteRecord(b, tableName, id, out error))
+                    if (client.DeleteRecord(hash, tableName, id, out error))
                     {
                         ErrorLabel.Text = "record from " + tableName + " deleted";
                     }
