@@ -49,9 +49,9 @@
         <br />
         <asp:Panel ID="DynamicSearchPanel" runat="server" />
         <asp:Label ID="AutoMatchLabel" runat="server" Text="Auto match level: " />
-        <asp:TextBox ID="HighLevelTextBox" runat="server" Text="90" />
+        <asp:TextBox ID="HighLevelTextBox" runat="server" />
         <asp:Label ID="ManualLabel" runat="server" Text="Manual match level: " />
-        <asp:TextBox ID="LowLevelTextBox" runat="server" Text="80" />
+        <asp:TextBox ID="LowLevelTextBox" runat="server" />
         <asp:Button ID="SetThresholdsButton" runat="server" Text="Set thresholds" OnClick="SetThresholdsButton_Click" />
         <br />
         <asp:CheckBox ID="LiveSearchEnableCheckBox" runat="server" Text="Live search" />

@@ -49,7 +49,8 @@ namespace WebApplicationUsingWebService
             ButtonRealTimeInsert.Visible = true;
             Panel3.Visible = false;
 
-
+            HighLevelTextBox.Text = highLevelDefault.ToString();
+            LowLevelTextBox.Text = lowLevelDefault.ToString();
 
             var versionTitle = title + " 3.3.9 (1.1.0)";
             Title = versionTitle;
@@ -584,7 +585,7 @@ namespace WebApplicationUsingWebService
                         }
 
                         Label label = new Label();
-                        label.ID = colName + "_dynEditControls_ID_label";
+                        label.ID = colName + editConstID + "_label";
                         label.Text = colName;
                         DynamicEditPanel.Controls.Add(label);
 
@@ -664,7 +665,7 @@ namespace WebApplicationUsingWebService
                         string name = fields[i];
 
                         Label label = new Label();
-                        label.ID = name + "_dynSearchControls_ID_label";
+                        label.ID = name + searchConstID + "_label";
                         string offset = "";
                         for (int j = 0; j < iOffset - name.Length; j++)
                         {
